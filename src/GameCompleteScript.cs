@@ -39,9 +39,7 @@ public class GameCompleteScript : MonoBehaviour
 
 		if (currentMode == 1) {
 			if (currentLevel <= 10) {
-				// Mode 1 loads its scene from the key "CurrentLevel" without the mode suffix,
-				// while the line above writes the suffixed key.
-				Application.LoadLevel ("Level" + PlayerPrefs.GetInt ("CurrentLevel", 1));
+				Application.LoadLevel ("Level" + PlayerPrefs.GetInt ("CurrentLevel" + currentMode, 1));
 				Debug.Log("Next button Clikc ,level loaded " + PlayerPrefs.GetInt ("CurrentLevel"+currentMode, 1));
 			} else {
 				Application.LoadLevel ("MainMenu");

@@ -129,6 +129,7 @@ public class GameplayScript : MonoBehaviour
 
     public void ShowGameButtons()
     {
+        isGameStarted = true;
         if (!RacingControls.activeSelf)
         {
             RacingControls.SetActive(true);
@@ -168,9 +169,11 @@ public class GameplayScript : MonoBehaviour
         if (isGameStarted && currentTime > 0 && PauseMenuScript.isGamePaused == false)
         {
             currentTime = currentTime - Time.deltaTime;
+            TimeText.text = ToMinuteSeconds(currentTime);
         }
         else if (isGameStarted && isGameComplete == false && currentTime <= 0 && PauseMenuScript.isGamePaused == false)
         {
+            isGameStarted = false;
             ShowGameOver();
         }
     }
@@ -229,6 +232,7 @@ public class GameplayScript : MonoBehaviour
 
     public void ShowGameComplete()
     {
+        PlayerPrefs.SetInt("RemainingTime", (int)currentTime);
         levelcompleteSprite.GetComponent<Image>().enabled = true ;
 
         Invoke("PleaseWaitImageCall", 1);
