@@ -173,7 +173,6 @@ public class GameplayScript : MonoBehaviour
         }
         else if (isGameStarted && isGameComplete == false && currentTime <= 0 && PauseMenuScript.isGamePaused == false)
         {
-            isGameStarted = false;
             ShowGameOver();
         }
     }
@@ -197,6 +196,7 @@ public class GameplayScript : MonoBehaviour
     {
         // Sequence: fail banner at once, please-wait at 1 s, ad at 2 s, dialog at 3.5 s. Invoke
         // uses scaled time, so the timeScale must be above zero.
+        isGameStarted = false;
         levelFailsprite.GetComponent<Image>().enabled = true;
         Invoke("PleaseWaitImageCall", 1);
         Invoke("AdsCalling", 2);
@@ -233,6 +233,7 @@ public class GameplayScript : MonoBehaviour
     public void ShowGameComplete()
     {
         PlayerPrefs.SetInt("RemainingTime", (int)currentTime);
+        isGameComplete = true;
         levelcompleteSprite.GetComponent<Image>().enabled = true ;
 
         Invoke("PleaseWaitImageCall", 1);

@@ -204,6 +204,11 @@ public class JobTests
         Assert.Equal(("2000", "120"), (game.RewardText.text, game.TimeBonus.text));
         Assert.Equal((2100, 5), (PlayerPrefs.GetInt("UserCash"), PlayerPrefs.GetInt("totalLevels1")));
         Assert.True(Sound("LevelCompleteSound") && !Sound("GPSound"));
+        game = Level("Level4", 0.5f);
+        game.ShowGameButtons();
+        game.ShowGameComplete();
+        Engine.Run(0.7f);
+        Assert.False(game.levelFailsprite.enabled);
     }
 
     [Theory]
@@ -289,7 +294,8 @@ public class JobTests
     [Fact]
     public void RaceFailsOnlyOnceEveryOpponentHasReachedTheEnd()
     {
-        GameplayScript game = Level("Level11");
+        GameplayScript game = Level("Level11", 4);
+        game.ShowGameButtons();
         game.carsReachedFinal = 1;
         game.CheckStatus();
         Assert.True(game.warningtext.gameObject.activeSelf);
@@ -297,7 +303,7 @@ public class JobTests
         Assert.False(game.warningtext.gameObject.activeSelf || game.levelFailsprite.enabled);
         game.carsReachedFinal = 2;
         game.CheckStatus();
-        Engine.Run(3.6f);
+        Assert.Equal(1, Ads(Output(() => Engine.Run(3.6f))));
         Assert.True(game.GameFailDialog.activeSelf);
     }
 
