@@ -65,7 +65,7 @@ public class GameplayScript : MonoBehaviour
 
             // Mode 3 builds its map from the "City" resource at runtime before enabling the
             // objective.
-            GameObject g = Instantiate(Resources.Load("City")) as GameObject;
+            Instantiate(Resources.Load("City"));
             LevelObjectives.transform.GetChild(currentLevel - 1).gameObject.SetActive(true);
 
         }
@@ -303,8 +303,6 @@ public class GameplayScript : MonoBehaviour
 		GameObject.Find ("LevelCompleteSound").GetComponent<AudioSource> ().Play ();
 		
 		
-
-		float time = PlayerPrefs.GetFloat ("Time");
 
 	}
     string ToMinuteSeconds(float time)

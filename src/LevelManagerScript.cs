@@ -9,8 +9,6 @@ public class LevelManagerScript : MonoBehaviour {
     // Use this for initialization
     void Start () {
         LevelParent = GameObject.Find("Levels");
-        // This value is read and not used.
-        int currentLevel = PlayerPrefs.GetInt("CurrentLevel",1);
 
     }
 	

@@ -5,7 +5,6 @@ public class LevelSelectionScriptScroll : MonoBehaviour
     void Start()
     {
         Time.timeScale = 1;
-        int totalLevels = PlayerPrefs.GetInt("totalLevels", 1);
     }
 
     public void LevelButtonClicked(int level)
