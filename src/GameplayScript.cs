@@ -89,7 +89,7 @@ public class GameplayScript : MonoBehaviour
         
         if (GameObject.Find("Opponent"))
         {
-            totalcarsAsOpponent = (GameObject.Find("Opponent")).transform.childCount;
+            totalcarsAsOpponent = GameObject.Find("Opponent").transform.childCount;
 
         }
         FindObjectOfType<VehicleStandardInput>().SetSteerInput(0f);
@@ -200,7 +200,7 @@ public class GameplayScript : MonoBehaviour
         levelFailsprite.GetComponent<Image>().enabled = true;
         Invoke("PleaseWaitImageCall", 1);
         Invoke("AdsCalling", 2);
-        Invoke("GameFailDialogMethod", (3.5f));
+        Invoke("GameFailDialogMethod", 3.5f);
 
     }
     void PleaseWaitImageCall()
@@ -238,7 +238,7 @@ public class GameplayScript : MonoBehaviour
 
         Invoke("PleaseWaitImageCall", 1);
         Invoke("AdsCalling", 2.5f);
-        Invoke("GameCompleteDialogMethod", (3.5f));
+        Invoke("GameCompleteDialogMethod", 3.5f);
 
     }
 
@@ -256,10 +256,10 @@ public class GameplayScript : MonoBehaviour
         // The reward grows with the level, so level 4 gives 500 × 4 = 2000 cash.
         userCash += (500 * currentLevel);
         RewardText.text = (500 * currentLevel) + "";
-        int timeBonusText = PlayerPrefs.GetInt("RemainingTime");
+        int remainingTime = PlayerPrefs.GetInt("RemainingTime");
         // The time bonus is shown only and is not added to UserCash; 30 seconds left would show
         // 150.
-        TimeBonus.text = ((timeBonusText * 5)) + "";
+        TimeBonus.text = (remainingTime * 5) + "";
         PlayerPrefs.SetInt("UserCash", userCash);
 
 
