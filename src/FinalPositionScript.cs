@@ -99,8 +99,6 @@ public class FinalPositionScript : MonoBehaviour
     }
     void OnTriggerEnter(Collider other)
     {
-        // Leaving the trigger resets the gauge, so the player must hold still for the whole fill
-        // again.
         if (other.GetComponent<Collider>().tag.Equals("Player"))
         {
             isInParkingPosition = true;
@@ -109,6 +107,8 @@ public class FinalPositionScript : MonoBehaviour
     }
     void OnTriggerExit(Collider other)
     {
+        // Leaving the trigger resets the gauge, so the player must hold still for the whole fill
+        // again.
         if (other.GetComponent<Collider>().tag.Equals("Player"))
         {
             isInParkingPosition = false;
